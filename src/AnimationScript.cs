@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GssAdSdk;
+using PelderixAdSdk;
 
 //This Script is used to hide the start animtion when the start button is pressed
 public class AnimationScript : MonoBehaviour

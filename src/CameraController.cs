@@ -1,5 +1,5 @@
 using UnityEngine;
-using GssAdSdk;
+using PelderixAdSdk;
 
 public class CameraController : MonoBehaviour {
 
@@ -22,9 +22,7 @@ public class CameraController : MonoBehaviour {
         float movementHorizontal = horizontal_speed * Input.GetAxis("Mouse X");
         float movementVertical = Vertical_speed * Input.GetAxis("Mouse Y");
 
-        // Subtracting the current x and y means the sum sets them to this frame's scaled mouse
-        // delta rather than adding to it. For example, Mouse X of 0.5 gives x = 5. z is kept.
-        temp = new Vector3(movementHorizontal - Camera.transform.position.x, movementVertical - Camera.transform.position.y, 0);
+        temp = new Vector3(movementHorizontal, movementVertical, 0);
 
         Camera.transform.position = Camera.transform.position + temp;
     }
