@@ -60,7 +60,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            var component = new T { name = name };
+            var component = new T();
             component.gameObject = this;
             components.Add(component);
             Engine.components.Add(component);
@@ -80,7 +80,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
