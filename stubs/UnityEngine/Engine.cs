@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         internal static string scene, loading;
         private static bool building;
-        private static readonly object[] none = new object[0];
+        internal static readonly object[] none = new object[0];
 
         public static void Register(string name, Action build) => builders[name] = build;
 

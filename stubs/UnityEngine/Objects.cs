@@ -70,7 +70,7 @@ namespace UnityEngine
         // Calls the named method on every script of this object; an error when none has it.
         public void SendMessage(string method, object value = null)
         {
-            var args = value == null ? new object[0] : new[] { value };
+            var args = value == null ? Engine.none : new[] { value };
             if (components.ToArray().Count(c => Engine.Call(c, method, args)) == 0)
                 throw new MissingMethodException(name + " has no script with " + method);
         }
@@ -97,7 +97,7 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.body == routine);
 
         public void Invoke(string method, float time) =>
-            Engine.Begin(this, After(time, () => Engine.Call(this, method, new object[0])), false);
+            Engine.Begin(this, After(time, () => Engine.Call(this, method, Engine.none)), false);
     }
 
     // World-space transform: setting the position moves the children by the same offset.
