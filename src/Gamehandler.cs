@@ -11,7 +11,7 @@ public class Gamehandler : MonoBehaviour, IuserInIcentivizedCallback {
 	public GameObject car;
 	public GameObject[] availableCars;
 	private Transform obj;
-	private Vector3 directions;
+	private Vector3 position;
 	private Quaternion rotation;
 	private int selectedCar;
 	public CameraRotationLevelComplete cameraRotationHandler;
@@ -226,11 +226,11 @@ public class Gamehandler : MonoBehaviour, IuserInIcentivizedCallback {
 				}	
 				practiceLevels [i].SetActive (true);
 				obj = practiceLevels [i].transform.GetChild (0);
-				directions = new Vector3 (obj.transform.position.x, obj.transform.position.y, obj.transform.position.z);
+				position = new Vector3 (obj.transform.position.x, obj.transform.position.y, obj.transform.position.z);
 				oldPosition = new Vector3 (obj.transform.position.x, obj.transform.position.y, obj.transform.position.z);
 				oldrotation = obj.rotation;
 				rotation = obj.rotation;
-				car.transform.position = directions;
+				car.transform.position = position;
 				car.transform.rotation = rotation;
 				car.SetActive (true);
 				// Levels 0–3 are tutorials. The timer stays stopped until the dialogue's button is
@@ -251,9 +251,9 @@ public class Gamehandler : MonoBehaviour, IuserInIcentivizedCallback {
 		rccCamera.SetActive (false);
 		dummyCamera.GetComponent<Camera> ().enabled = true;
 		obj = practiceLevels [current_level].transform.GetChild (1).GetChild (0);
-		directions = new Vector3 (obj.transform.position.x, obj.transform.position.y, obj.transform.position.z);
+		position = new Vector3 (obj.transform.position.x, obj.transform.position.y, obj.transform.position.z);
 		rotation = obj.rotation;
-		dummyCar.transform.position = directions;
+		dummyCar.transform.position = position;
 		dummyCar.transform.rotation = rotation;
 		car.SetActive (false);
 		dummyCar.SetActive (true);
