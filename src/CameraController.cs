@@ -6,8 +6,8 @@ public class CameraController : MonoBehaviour {
     public GameObject Camera;
 
     private float horizontal_speed = 10f;
-    private float Vertical_speed = 10f;
-    Vector3 temp;
+    private float vertical_speed = 10f;
+    Vector3 movement;
 
     // Use this for initialization
     void Start()
@@ -20,10 +20,10 @@ public class CameraController : MonoBehaviour {
     {
         // Moves the camera as the mouse is moved
         float movementHorizontal = horizontal_speed * Input.GetAxis("Mouse X");
-        float movementVertical = Vertical_speed * Input.GetAxis("Mouse Y");
+        float movementVertical = vertical_speed * Input.GetAxis("Mouse Y");
 
-        temp = new Vector3(movementHorizontal, movementVertical, 0);
+        movement = new Vector3(movementHorizontal, movementVertical, 0);
 
-        Camera.transform.position = Camera.transform.position + temp;
+        Camera.transform.position = Camera.transform.position + movement;
     }
 }
