@@ -1,4 +1,4 @@
-// One short test a job, played as a user would with the example's commands.
+// Each thing the game does, played once as a user would with the example's commands.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The rules the jobs rest on: grading, unlocking, repair price, ad rotation, stages, camera yaws, time text.
+// The rules the game rests on: grading, unlocking, repair price, ad rotation, stages, camera yaws, time text.
 using System.Linq;
 using PelderixAdSdk;
 using UnityEngine;
