@@ -118,7 +118,7 @@ public static class Scenes
         }
         // Each level: spawn, finish spot, then the parking target and its three stages.
         handler.practiceLevels = new GameObject[55];
-        for (int i = 0; i < 55; i++)
+        for (int i = 0; i < handler.practiceLevels.Length; i++)
         {
             float x = i * 100;
             var level = handler.practiceLevels[i] = Make("Level" + i, null, true, x);
@@ -137,7 +137,7 @@ public static class Scenes
 
         // Three layouts of seven controls, then the repair offer.
         handler.Controls = new GameObject[22];
-        for (int i = 0; i < 22; i++)
+        for (int i = 0; i < handler.Controls.Length; i++)
         {
             var control = handler.Controls[i] = Make("Control" + i, null, false);
             control.AddComponent<Image>();
